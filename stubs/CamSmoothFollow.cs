@@ -1,0 +1,6 @@
+// Stand-in for the chase camera's follow script: only whether it is enabled matters here.
+using UnityEngine;
+
+public class CamSmoothFollow : MonoBehaviour
+{
+}
