@@ -66,10 +66,8 @@ public class Navigatore : MonoBehaviour
 			inst [10] = Resources.Load ("NaviEs/jump") as AudioClip;
 			inst [11] = Resources.Load ("NaviEs/finish") as AudioClip;
 			inst [12] = Resources.Load ("NaviEs/dontCut") as AudioClip;
-			// In this language slot 1 repeats the useBrakes clip, so both the lightest and the
-			// next crash band play the same line.
 			cazzoFai [0] = Resources.Load ("NaviEs/useBrakes") as AudioClip;
-			cazzoFai [1] = Resources.Load ("NaviEs/useBrakes") as AudioClip;
+			cazzoFai [1] = Resources.Load ("NaviEs/weneedthecar") as AudioClip;
 			cazzoFai [2] = Resources.Load ("NaviEs/whogaveyoulic") as AudioClip;
 			cazzoFai [3] = Resources.Load ("NaviEs/westillalive") as AudioClip;
 			tooSlow = Resources.Load ("NaviEs/push") as AudioClip;
@@ -342,8 +340,8 @@ public class Navigatore : MonoBehaviour
 				if (!Navivoice.isPlaying) {
 					if (hitting.contacts.Length > 0) {
 						if (hitting.contacts [0].thisCollider.gameObject.layer != LayerMask.NameToLayer("Wheel")) {
-							// Bands are exclusive by speed: 25–30, 30–40, 40–50 and above 60.
-							// Exactly 30, 40 or values from 50 to 60 play nothing.
+							// Bands are exclusive by speed: 25–30, 30–40, 40–50 and above 50.
+							// Exactly 30, 40 or 50 play nothing.
 							if (hitting.relativeVelocity.magnitude > 25) {
 								if (hitting.relativeVelocity.magnitude < 30) {
 									Navivoice.clip = cazzoFai [0];
@@ -363,7 +361,7 @@ public class Navigatore : MonoBehaviour
 									Navivoice.Play ();
 								}
 							}
-							if (hitting.relativeVelocity.magnitude > 60) {
+							if (hitting.relativeVelocity.magnitude > 50) {
 								Navivoice.clip = cazzoFai [3];
 								Navivoice.Play ();
 							}
