@@ -37,11 +37,11 @@ public class PauseScript : MonoBehaviour
 		
 		
 		
-		if (Application.loadedLevel == 5 && Application.loadedLevel ==6 
-			&& Application.loadedLevel == 11 && Application.loadedLevel== 12
-			&& Application.loadedLevel == 17 && Application.loadedLevel== 18 
-			&& Application.loadedLevel == 23 && Application.loadedLevel== 24 
-			&& Application.loadedLevel == 29 && Application.loadedLevel== 30) {
+		if (Application.loadedLevel == 5 || Application.loadedLevel ==6 
+			|| Application.loadedLevel == 11 || Application.loadedLevel== 12
+			|| Application.loadedLevel == 17 || Application.loadedLevel== 18 
+			|| Application.loadedLevel == 23 || Application.loadedLevel== 24 
+			|| Application.loadedLevel == 29 || Application.loadedLevel== 30) {
 			// Set only in the branch above; when it is false the exterior flare layer is never
 			// toggled by ChangeCam.
 			NonMiAbb = true;
