@@ -274,10 +274,11 @@ public class Navigatore : MonoBehaviour
 	/// Retries a call one second later when the voice is still busy; it keeps retrying until the
 	/// voice is free.
 	/// </summary>
-	IEnumerator DelayVoice ()
+	IEnumerator DelayVoice (int call)
 	{
 		yield return new WaitForSeconds (1f);
 		
+		tonum = call;
 		Parla ();
 	}
 	
@@ -323,7 +324,7 @@ public class Navigatore : MonoBehaviour
 			
 			Navivoice.Play ();
 		} else {
-			StartCoroutine (DelayVoice ());
+			StartCoroutine (DelayVoice (tonum));
 		}
 		
 	}

@@ -81,17 +81,20 @@ public class NavigatoreTests : StageTest
 	}
 
 	[Fact]
-	public void AudioOnlyCallAndACallWhileBusy ()
+	public void AudioOnlyCallAndTwoCallsWhileBusy ()
 	{
 		Drive ();
 		Trigger ("11");
 		Assert.Same (Stage.navi.inst [11], voice.clip);
 		Assert.Equal (0f, Stage.navi.delSegn.alpha);
 		Trigger ("3");
+		Trigger ("6");
 		Stage.Run (55);
 		Assert.Same (Stage.navi.inst [11], voice.clip);
 		Stage.Run (50);
 		Assert.Same (Stage.navi.inst [3], voice.clip);
+		Stage.Run (120);
+		Assert.Same (Stage.navi.inst [6], voice.clip);
 	}
 
 	[Fact]
