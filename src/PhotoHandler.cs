@@ -44,6 +44,7 @@ public class PhotoHandler : MonoBehaviour
 
 
 		AndroidSocialGate.StartShareIntent("Share this screen!", "Download M.U.D. Rally!", tex, string.Empty);
+		Destroy (tex);
 		
 		
 	}

@@ -13,6 +13,11 @@ namespace UnityEngine
 	public class Object
 	{
 		public string name;
+
+		// No renderer: there is no native memory to free.
+		public static void Destroy (Object obj)
+		{
+		}
 	}
 
 	public class GameObject : Object
