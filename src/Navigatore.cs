@@ -12,14 +12,14 @@ public class Navigatore : MonoBehaviour
 
 	public AudioClip[] inst;
 	public GameObject TouchGestion;
-	Component TouchGestionCo;
+	TouchGestion TouchGestionCo;
 	public AudioClip[] cazzoFai;
 	public AudioClip tooSlow;
 	public AudioClip conto;
 	string hitting;
 	int tonum;
 	bool contoPartito;
-	Component CarDynamicsCo;
+	CarDynamics CarDynamicsCo;
 	public GameObject CarDynamics;
 	
 	int offtrig;
@@ -210,7 +210,7 @@ public class Navigatore : MonoBehaviour
 		
 		// The counter runs per frame, not per second: at 60 fps, 1000 frames below speed 10 is
 		// about 17 seconds before "push" plays. It plays once until speed rises again.
-		if (((CarDynamics)CarDynamicsCo).velo < 10f && !aspetta) {
+		if (CarDynamicsCo.velo < 10f && !aspetta) {
 			offtrig++;
 			if (offtrig > 1000 && !cazziato) {
 				Navivoice.clip = tooSlow;
@@ -234,14 +234,14 @@ public class Navigatore : MonoBehaviour
 			
 			// conta is consumed here by resetting it to false, so the countdown clip and the 5
 			// second wait start only once per request.
-			if (((TouchGestion)TouchGestionCo).conta) {
+			if (TouchGestionCo.conta) {
 				
 				StartCoroutine (Aspetta ());
 				Navivoice.clip = conto;
 				Navivoice.Play ();
 				
 				
-				((TouchGestion)TouchGestionCo).conta = false;
+				TouchGestionCo.conta = false;
 				
 			}
 		}
