@@ -56,7 +56,6 @@ public class PauseScript : MonoBehaviour
 		}
 		
 		carParent = GameObject.FindGameObjectWithTag ("Car").transform;
-		GameObject.FindGameObjectWithTag ("MainCamera");
 		hud = getChildGameObject (GameRoot, "Rpm");
 		hoodCam = GameObject.FindGameObjectWithTag ("hoodCam").transform;
 		sfera = cameraExt.GetComponent<SphereCollider> ();
@@ -169,7 +168,7 @@ public class PauseScript : MonoBehaviour
 			});
 		
 		
-		if (StageArcade.ArcadeMode == true) {
+		if (StageArcade.ArcadeMode) {
 
 			
 			retirelb = retire.Find ("Label").GetComponent<UILabel> ();
