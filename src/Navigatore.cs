@@ -193,7 +193,7 @@ public class Navigatore : MonoBehaviour
 				// The sign sits 230 units above the UI root's origin and starts invisible until a
 				// bend is called.
 				segnale = NGUITools.AddChild (ParentRoot);
-				segnale. AddComponent<UISprite> ();
+				segnale.AddComponent<UISprite> ();
 				delSegn = segnale.GetComponent<UISprite> ();
 				delSegn.alpha = 0; 
 

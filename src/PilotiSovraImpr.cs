@@ -49,8 +49,8 @@ public class PilotiSovraImpr : MonoBehaviour
 		
 		
 		// Missing names display as empty text.
-		Driver.text = (PlayerPrefs.GetString ("nome"));
-		CoDriver.text = (PlayerPrefs.GetString ("nomeCo"));
+		Driver.text = PlayerPrefs.GetString ("nome");
+		CoDriver.text = PlayerPrefs.GetString ("nomeCo");
 		
 		
 	}
